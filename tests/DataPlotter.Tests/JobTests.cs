@@ -33,9 +33,14 @@ namespace DataPlotter.Tests
             start.RedirectStandardOutput = true;
             using (Process process = Process.Start(start))
             {
-                string output = process.StandardOutput.ReadToEndAsync().Result;
-                Assert.True(process.WaitForExit(60000), "DataPlotter did not exit:\n" + output);
-                return Tuple.Create(process.ExitCode, output);
+                var output = process.StandardOutput.ReadToEndAsync();
+                bool exited = process.WaitForExit(60000);
+                if (!exited)
+                {
+                    process.Kill();
+                }
+                Assert.True(exited, "DataPlotter did not exit");
+                return Tuple.Create(process.ExitCode, output.Result);
             }
         }
 
