@@ -223,13 +223,13 @@ namespace DataPlotter
                                     // 1, while traces ignore the gate column.
                                     if (seriesToPlot.Type == SeriesType.Trace || int.Parse(row[seriesToPlot.GateColumn]) == 1)
                                     {
-                                        series.Add(double.Parse(row[seriesToPlot.XColumn]), double.Parse(row[seriesToPlot.YColumn]));
+                                        series.Add(double.Parse(row[seriesToPlot.XColumn], culture), double.Parse(row[seriesToPlot.YColumn], culture));
                                     }
                                     break;
                                 case XDataFormat.Timestamp:
                                     if (seriesToPlot.Type == SeriesType.Trace || int.Parse(row[seriesToPlot.GateColumn]) == 1)
                                     {
-                                        series.Add(Timestamp(seriesToPlot.XColumn, row), double.Parse(row[seriesToPlot.YColumn]));
+                                        series.Add(Timestamp(seriesToPlot.XColumn, row), double.Parse(row[seriesToPlot.YColumn], culture));
                                     }
                                     break;
                                 // X is the count of data rows read after the skipped ones,
@@ -238,7 +238,7 @@ namespace DataPlotter
                                 case XDataFormat.AutoNumbered:
                                     if (seriesToPlot.Type == SeriesType.Trace || int.Parse(row[seriesToPlot.GateColumn]) == 1)
                                     {
-                                        series.Add(timeaxis, double.Parse(row[seriesToPlot.YColumn]));
+                                        series.Add(timeaxis, double.Parse(row[seriesToPlot.YColumn], culture));
                                     }
                                     timeaxis += 1;
                                     break;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Steema.TeeChart.Styles;
@@ -47,18 +48,29 @@ namespace DataPlotter.Tests
         public void RowsAreReadFromStartingRowWithGateAndCounterRules()
         {
             // Rows 0 and 1 are below the default StartingRow of 2; row 4 has a bad Y value.
-            string csv = JobTests.WriteCsv("1,8,80", "1,9,90", "1,3,30", "0,1,10", "1,2,bad", "1,0,5");
+            string csv = JobTests.WriteCsv("1,8,80", "1,9,90", "1,3,30.5", "0,1,10", "1,2,bad", "1,0,5");
 
-            GraphPane pane = Plot(0, 0, 0, 0,
-                Detail(csv, SeriesType.Trace, XDataFormat.Numeric, 1, 2),
-                Detail(csv, SeriesType.Points, XDataFormat.Numeric, 1, 2),
-                Detail(csv, SeriesType.Points, XDataFormat.AutoNumbered, 1, 2));
+            // Dot decimals are read the same on a machine whose locale uses comma decimals.
+            CultureInfo machine = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            GraphPane pane;
+            try
+            {
+                pane = Plot(0, 0, 0, 0,
+                    Detail(csv, SeriesType.Trace, XDataFormat.Numeric, 1, 2),
+                    Detail(csv, SeriesType.Points, XDataFormat.Numeric, 1, 2),
+                    Detail(csv, SeriesType.Points, XDataFormat.AutoNumbered, 1, 2));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = machine;
+            }
 
             // The trace ignores the gate; the points keep gate 1 only; both are sorted by X.
-            Assert.Equal("0:5 1:10 3:30", Points(pane.CurveList[0]));
-            Assert.Equal("0:5 3:30", Points(pane.CurveList[1]));
+            Assert.Equal("0:5 1:10 3:30.5", Points(pane.CurveList[0]));
+            Assert.Equal("0:5 3:30.5", Points(pane.CurveList[1]));
             // The counter advances past the gated-out row but not past the bad one.
-            Assert.Equal("0:30 2:5", Points(pane.CurveList[2]));
+            Assert.Equal("0:30.5 2:5", Points(pane.CurveList[2]));
         }
 
         [Fact]
