@@ -270,7 +270,7 @@ namespace DataPlotter
         {
             // The order of these labels sets the column offsets for the fallback format, where
             // Year is at +0 and ms at +3.
-            System.Collections.ObjectModel.ReadOnlyCollection<string> tsLabels = new ReadOnlyCollection<string>(new string[] { "Year", "Month", "Day", "ms" });
+            ReadOnlyCollection<string> tsLabels = new ReadOnlyCollection<string>(new string[] { "Year", "Month", "Day", "ms" });
             DateTime timestamp;
             if (!DateTime.TryParseExact(rowArray[startIndex], "dd/MM/yyyy HH:mm:ss.fff", culture, System.Globalization.DateTimeStyles.AssumeLocal, out timestamp))
             {
@@ -278,7 +278,7 @@ namespace DataPlotter
                 int mo = int.Parse(rowArray[startIndex + tsLabels.IndexOf("Month")], System.Globalization.NumberStyles.Integer, culture);
                 int da = int.Parse(rowArray[startIndex + tsLabels.IndexOf("Day")], System.Globalization.NumberStyles.Integer, culture);
                 int ms = int.Parse(rowArray[startIndex + tsLabels.IndexOf("ms")], System.Globalization.NumberStyles.Integer, culture);
-                timestamp = (new DateTime(yr, mo, da)).AddMilliseconds((double)ms);
+                timestamp = new DateTime(yr, mo, da).AddMilliseconds(ms);
             }
             return timestamp;
         }
