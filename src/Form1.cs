@@ -287,27 +287,27 @@ namespace DataPlotter
         /// Applies the shared look, name and axis. Clear empties any points so the series starts
         /// empty.
         /// </summary>
-        static void InitializeTChartSeries(Steema.TeeChart.Styles.Series lineToConfigure, string traceName, Color lineColor, VerticalAxis axis)
+        static void InitializeTChartSeries(Steema.TeeChart.Styles.Series seriesToConfigure, string traceName, Color lineColor, VerticalAxis axis)
         {
 
-            lineToConfigure.Color = lineColor;
-            lineToConfigure.Marks.Callout.ArrowHead = ArrowHeadStyles.None;
-            lineToConfigure.Marks.Callout.ArrowHeadSize = 8;
-            lineToConfigure.Marks.Callout.Brush.Color = lineColor;
-            lineToConfigure.Marks.Callout.Distance = 0;
-            lineToConfigure.Marks.Callout.Draw3D = false;
-            lineToConfigure.Marks.Callout.Length = 10;
-            lineToConfigure.Marks.Callout.Style = Steema.TeeChart.Styles.PointerStyles.Rectangle;
-            lineToConfigure.Marks.Shadow.Visible = true;
-            lineToConfigure.Marks.Symbol.Shadow.Visible = true;
-            lineToConfigure.Title = traceName;
-            lineToConfigure.XValues.DataMember = "X";
+            seriesToConfigure.Color = lineColor;
+            seriesToConfigure.Marks.Callout.ArrowHead = ArrowHeadStyles.None;
+            seriesToConfigure.Marks.Callout.ArrowHeadSize = 8;
+            seriesToConfigure.Marks.Callout.Brush.Color = lineColor;
+            seriesToConfigure.Marks.Callout.Distance = 0;
+            seriesToConfigure.Marks.Callout.Draw3D = false;
+            seriesToConfigure.Marks.Callout.Length = 10;
+            seriesToConfigure.Marks.Callout.Style = Steema.TeeChart.Styles.PointerStyles.Rectangle;
+            seriesToConfigure.Marks.Shadow.Visible = true;
+            seriesToConfigure.Marks.Symbol.Shadow.Visible = true;
+            seriesToConfigure.Title = traceName;
+            seriesToConfigure.XValues.DataMember = "X";
             // Ascending X order makes the chart sort points by X, so rows need not be in X order
             // in the file.
-            lineToConfigure.XValues.Order = ValueListOrder.Ascending;
-            lineToConfigure.YValues.DataMember = "Y";
-            lineToConfigure.VertAxis = axis;
-            lineToConfigure.Clear();
+            seriesToConfigure.XValues.Order = ValueListOrder.Ascending;
+            seriesToConfigure.YValues.DataMember = "Y";
+            seriesToConfigure.VertAxis = axis;
+            seriesToConfigure.Clear();
         }
 
         /// <summary>
