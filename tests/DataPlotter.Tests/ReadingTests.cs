@@ -48,7 +48,7 @@ namespace DataPlotter.Tests
         public void RowsAreReadFromStartingRowWithGateAndCounterRules()
         {
             // Rows 0 and 1 are below the default StartingRow of 2; row 4 has a bad Y value.
-            string csv = JobTests.WriteCsv("1,8,80", "1,9,90", "1,3,30.5", "0,1,10", "1,2,bad", "1,0,5");
+            string csv = ProgramTests.WriteCsv("1,8,80", "1,9,90", "1,3,30.5", "0,1,10", "1,2,bad", "1,0,5");
 
             // Dot decimals are read the same on a machine whose locale uses comma decimals.
             CultureInfo machine = CultureInfo.CurrentCulture;
@@ -76,7 +76,7 @@ namespace DataPlotter.Tests
         [Fact]
         public void TimestampsInBothFormsOnAutoscaledRightAxisBesideFixedLeftAxis()
         {
-            string csv = JobTests.WriteCsv("level,time", "", "7,04/03/2020 01:00:00.000", "8,2020,3,4,7200000");
+            string csv = ProgramTests.WriteCsv("level,time", "", "7,04/03/2020 01:00:00.000", "8,2020,3,4,7200000");
             SeriesDetail detail = Detail(csv, SeriesType.Trace, XDataFormat.Timestamp, 1, 0);
             detail.Axis = VerticalAxis.Right;
 

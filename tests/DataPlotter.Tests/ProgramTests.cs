@@ -11,7 +11,7 @@ using Xunit;
 
 namespace DataPlotter.Tests
 {
-    public class JobTests
+    public class ProgramTests
     {
         internal static string WriteCsv(params string[] lines)
         {
