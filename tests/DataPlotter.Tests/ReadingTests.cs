@@ -41,7 +41,7 @@ namespace DataPlotter.Tests
 
         static string Points(CurveItem curve)
         {
-            return string.Join(" ", Enumerable.Range(0, curve.Points.Count).Select(i => curve.Points[i].X + ":" + curve.Points[i].Y));
+            return string.Join(" ", Enumerable.Range(0, curve.Points.Count).Select(i => FormattableString.Invariant($"{curve.Points[i].X}:{curve.Points[i].Y}")));
         }
 
         [Fact]
